@@ -2,10 +2,8 @@ using DG.Tweening;
 using DoozyUI;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening.Plugins.Options;
 using Ez.Pooly;
 using CodeStage.AntiCheat.ObscuredTypes;
-using UnityEngine.Serialization;
 using VoxelBusters.NativePlugins;
 using Debug = UnityEngine.Debug;
 

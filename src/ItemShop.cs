@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Ez.Pooly;
-using UnityEngine.Rendering;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Sirenix.OdinInspector;
 

@@ -12,9 +12,6 @@ using DG.Tweening;
 using Sirenix.OdinInspector;
 using VoxelBusters.NativePlugins;
 using CodeStage.AntiCheat.ObscuredTypes;
-using UnityEngine.Assertions;
-using UnityEngine.Events;
-using UnityEngine.Serialization;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 
