@@ -114,7 +114,7 @@ public class GlobalController : MonoBehaviour
 
     public void TutorialOk()
     {
-        // Only the cloud value is written, so conf.Tutorial keeps its value until the next Sync.
+        conf.Tutorial = true;
         conf.cloudSave.SetBool("Tutorial", true);
         UIManager.SendGameEvent("Play");
         Play = true;

@@ -305,6 +305,7 @@ public class ShipController : MonoBehaviour
         if(MaxPlayTime < TimePLay) //Max PLAY TIME
         {
             MaxPlayTime = TimePLay;
+            cloudSave.SetDouble("MaxPlayTime", MaxPlayTime);
             Services.ReportLeaderboardScore("MAX_DISTANCE", (long) MaxPlayTime);
         }
         Camera.RemoveAllCameraTargets();
