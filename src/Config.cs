@@ -98,6 +98,7 @@ public class Config : MonoBehaviour
         {
             Lang = aux;
         }
+        LocalizationManager.CurrentLanguage = Lang;
 
         // A bool's ToString is never null or empty, so only the parse branch runs.
         aux = cloudSave.GetBool("Tutorial").ToString();
