@@ -71,7 +71,7 @@ namespace UnityEngine
         /// <summary>
         /// Destroys every object not kept, builds the scene, then wakes what it made.
         /// </summary>
-        public static void Load(string scene)
+        internal static void Load(string scene)
         {
             foreach (GameObject g in GameObject.all.Where(g => g.transform.parent == null && !g.kept).ToList())
                 g.Destroy();
