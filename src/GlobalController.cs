@@ -143,7 +143,7 @@ public class GlobalController : MonoBehaviour
     private void SwipeGesture_StateUpdated(GestureRecognizer gesture)
     {
         SwipeGestureRecognizer swipe = gesture as SwipeGestureRecognizer;
-        if (swipe.State == GestureRecognizerState.Ended)
+        if (swipe.State == GestureRecognizerState.Ended && Ship != null)
         {
             // Swipes are ignored while the ship is still moving between lanes or along its path.
             if (Ship.GetComponent<ShipController>().GetLeft() == false && Ship.GetComponent<ShipController>().GetRight() == false && Ship.GetComponent<ShipController>().GetOnMyWay() == false)

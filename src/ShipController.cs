@@ -228,7 +228,7 @@ public class ShipController : MonoBehaviour
 
     /// <summary>
     /// position holds the current lane (0 left, 1 center, 2 right); a swipe toward the edge lane it
-    /// already occupies starts no tween and leaves onWay false.
+    /// already occupies starts no tween, leaves onWay false and clears the swipe.
     /// </summary>
     public void _OnSwipe()
     {
@@ -247,6 +247,9 @@ public class ShipController : MonoBehaviour
                     onWay = true;
                     transform.DOLocalMoveX(Center.position.x, Speed).SetRecyclable().SetSpeedBased().SetTarget(transform).OnComplete(() => { goLeft = false; onWay = false; });
                     break;
+                case 0:
+                    goLeft = false;
+                    break;
             }
         }
         if (goRight == true)
@@ -260,6 +263,9 @@ public class ShipController : MonoBehaviour
                 case 1:
                     onWay = true;
                     transform.DOLocalMoveX(Right.position.x, Speed).SetRecyclable().SetSpeedBased().SetTarget(transform).OnComplete(() => { goRight = false; onWay = false; });
+                    break;
+                case 2:
+                    goRight = false;
                     break;
             }
         }    

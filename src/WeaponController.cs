@@ -46,9 +46,11 @@ public class WeaponController : MonoBehaviour
             DestroyedAsteroids = DestroyedAsteroids + 1;
             CloudSave.SetDouble("DestroyedAsteroids", (int)DestroyedAsteroids);
             Services.ReportLeaderboardScore("DESTROYED_ASTEROIDS", (int) DestroyedAsteroids);
-            // The star counter is tweened upward over half a second and saved only when the tween
-            // ends; 15 stars at starsMod 1, 30 at starsMod 2.
-            DOTween.To(() => (int)Config.Stars, x => Config.Stars = x, (int)Config.Stars + Mathf.RoundToInt(15f * starsMod), 0.5f).OnComplete(() =>
+            // The star counter is tweened upward over half a second by adding each step, so overlapping
+            // tweens and pickups all count, and saved only when the tween ends; 15 stars at starsMod 1,
+            // 30 at starsMod 2.
+            int added = 0;
+            DOTween.To(() => added, x => { Config.Stars += x - added; added = x; }, Mathf.RoundToInt(15f * starsMod), 0.5f).OnComplete(() =>
             {
                 Config.SaveStars();
             });

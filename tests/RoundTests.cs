@@ -50,6 +50,7 @@ public class RoundTests
     public void SwipesAtTheEdgeWhileMovingOrTooShortOrSlowDoNothing()
     {
         Game.Start();
+        Assert.DoesNotContain("Exception", Game.Run("left"));
         Game.Run("play", "wait 1.1", "left", "right", "wait 0.5");
         Lane(-2, 0);
         Assert.DoesNotContain("Swipe", Game.Run("left", "wait 0.5"));
@@ -58,6 +59,9 @@ public class RoundTests
         FingersScript.Instance.Stroke(1, 0, 2);
         Game.Run("wait 0.5");
         Lane(-2, 0);
+        UIManager.SendGameEvent("Swipe_Left");
+        Game.Run("right", "wait 0.5");
+        Lane(0, 1);
     }
 
     [Fact]
@@ -114,6 +118,13 @@ public class RoundTests
         Game.Run("wait 0.5");
         Assert.Equal(15, (int)Game.Config.Stars);
         Assert.Contains("\"Stars\":\"15\"", Game.Stored);
+
+        Game.Config.Weapon = 1;
+        Game.Spawn("Meteor01", 0, 4);
+        Game.Spawn("Meteor01", 0, 5);
+        Game.Run("up", "wait 1");
+        Assert.Equal(45, (int)Game.Config.Stars);
+        Assert.Contains("\"Stars\":\"45\"", Game.Stored);
     }
 
     [Fact]
