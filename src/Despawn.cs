@@ -18,7 +18,7 @@ public class Despawn : MonoBehaviour
         Pooly.Despawn(collision.transform);
         if (collision.name == "Sprite")
         {
-            Pooly.Despawn(collision.transform.parent.transform);
+            Pooly.Despawn(collision.transform.parent);
         }        
     }
 }

@@ -158,7 +158,7 @@ public class GlobalController : MonoBehaviour
                             case "Left":
                                 // Lane 0 is leftmost and 2 rightmost, so swipes past the edge do
                                 // nothing.
-                                if ((int)Ship.GetComponent<ShipController>().position != 0)
+                                if (Ship.GetComponent<ShipController>().position != 0)
                                 {
                                     UIManager.SendGameEvent("Swipe_Left");
                                     MasterAudio.FireCustomEvent("Swipe", transform, true);
@@ -166,7 +166,7 @@ public class GlobalController : MonoBehaviour
                                 }
                                 break;
                             case "Right":
-                                if ((int)Ship.GetComponent<ShipController>().position != 2)
+                                if (Ship.GetComponent<ShipController>().position != 2)
                                 {
                                     UIManager.SendGameEvent("Swipe_Right");
                                     MasterAudio.FireCustomEvent("Swipe", transform, true);

@@ -30,18 +30,18 @@ public class HW_Sync : MonoBehaviour
     {
         // Values are rounded to one decimal so repeated gains and losses do not accumulate float
         // error: 0.5 + 0.1 * 1.5 gives 0.7 after rounding 0.65.
-        conf.Health = (float) float.Parse((conf.Health + 0.1f*HMod).ToString("0.0"));
+        conf.Health = float.Parse((conf.Health + 0.1f*HMod).ToString("0.0"));
         SetHealth();
     }
     public void Weapon()
     {
-        conf.Weapon = (float) float.Parse((conf.Weapon + 0.2f*WMod).ToString("0.0"));
+        conf.Weapon = float.Parse((conf.Weapon + 0.2f*WMod).ToString("0.0"));
         SetWeapon();
     }
 
     public void FireWeapon()
     {
-        conf.Weapon = (float) float.Parse((0f).ToString("0.0"));
+        conf.Weapon = float.Parse((0f).ToString("0.0"));
         SetWeapon();
     }
     public void SetHealth()
@@ -67,7 +67,7 @@ public class HW_Sync : MonoBehaviour
     
     public void Hit()
     {
-        conf.Health =(float) float.Parse((conf.Health - 0.2f*HMod).ToString("0.0"));
+        conf.Health = float.Parse((conf.Health - 0.2f*HMod).ToString("0.0"));
         SetHealth();
         // When health hits zero all meteors are cleared so nothing collides with the dying ship.
         if (conf.Health <= 0f)

@@ -34,7 +34,7 @@ public class MeteorController : MonoBehaviour {
     public void Hit()
     {
         Pooly.Spawn("ExplosionMeteor", transform.position, Quaternion.identity);
-        Pooly.Despawn(transform.parent.transform);
+        Pooly.Despawn(transform.parent);
 
     }
 

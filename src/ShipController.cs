@@ -124,7 +124,7 @@ public class ShipController : MonoBehaviour
     {
         if (_play)
         {
-            if ((bool)Config.Tutorial)
+            if (Config.Tutorial)
             {
             TimePLay += Time.deltaTime;
             // SpeedMod grows by 1 every 120 seconds of play and is held at 2 here: at 60 s it is
@@ -171,7 +171,7 @@ public class ShipController : MonoBehaviour
             if (cVMod != SmOld)
             {
                       SmOld = cVMod;
-                      Pooly.Spawn("VelFX", HUDVel.transform.Find("VelFXSpawn").transform.position, Quaternion.identity, HUDVel.transform.Find("VelFXSpawn").transform);
+                      Pooly.Spawn("VelFX", HUDVel.transform.Find("VelFXSpawn").position, Quaternion.identity, HUDVel.transform.Find("VelFXSpawn"));
             }
                   
             string cVMS = SpeedMod.ToString("F1");

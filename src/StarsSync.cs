@@ -34,7 +34,7 @@ public class StarsSync : MonoBehaviour
             transform.DOScale(2f, 0.2f).OnComplete(() =>
             {
                 transform.DOScale(1f, 0.2f);
-            });;
+            });
         }
         Text.SetText(config.Stars.ToString());
     }

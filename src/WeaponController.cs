@@ -40,12 +40,12 @@ public class WeaponController : MonoBehaviour
     {
         if (collision.tag == "Meteor")
         {
-            DestroyedAsteroids =  int.Parse(CloudSave.GetDouble("DestroyedAsteroids").ToString());;
+            DestroyedAsteroids =  int.Parse(CloudSave.GetDouble("DestroyedAsteroids").ToString());
             collision.gameObject.GetComponentInChildren<MeteorController>().SendMessage("WeaponHit");
             collision.gameObject.GetComponentInChildren<MeteorController>().SendMessage("Hit");
             DestroyedAsteroids = DestroyedAsteroids + 1;
-            CloudSave.SetDouble("DestroyedAsteroids", (int)DestroyedAsteroids);
-            Services.ReportLeaderboardScore("DESTROYED_ASTEROIDS", (int) DestroyedAsteroids);
+            CloudSave.SetDouble("DestroyedAsteroids", DestroyedAsteroids);
+            Services.ReportLeaderboardScore("DESTROYED_ASTEROIDS", DestroyedAsteroids);
             // The star counter is tweened upward over half a second by adding each step, so overlapping
             // tweens and pickups all count, and saved only when the tween ends; 15 stars at starsMod 1,
             // 30 at starsMod 2.
