@@ -66,8 +66,7 @@ public class GlobalController : MonoBehaviour
             {
                 PauseDelay += Time.deltaTime;
                 // Pause gauge fills over 20 seconds of play, e.g. 5 s gives 0.25, clamped at 1.
-                float x = (PauseDelay / 20) > 1 ? 1 : (PauseDelay / 20);
-                PauseImg.fillAmount = x;
+                PauseImg.fillAmount = (PauseDelay / 20) > 1 ? 1 : (PauseDelay / 20);
                 // While paused the gauge shows full so the player can resume.
                 if (Time.timeScale == 0)
                     PauseImg.fillAmount = 1;

@@ -41,7 +41,7 @@ public class HW_Sync : MonoBehaviour
 
     public void FireWeapon()
     {
-        conf.Weapon = float.Parse((0f).ToString("0.0"));
+        conf.Weapon = 0f;
         SetWeapon();
     }
     public void SetHealth()

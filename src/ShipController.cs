@@ -174,9 +174,7 @@ public class ShipController : MonoBehaviour
                       Pooly.Spawn("VelFX", HUDVel.transform.Find("VelFXSpawn").position, Quaternion.identity, HUDVel.transform.Find("VelFXSpawn"));
             }
                   
-            string cVMS = SpeedMod.ToString("F1");
-            TextMeshProUGUI SpeedMS = HUDVel.transform.Find("Value").GetComponent<TextMeshProUGUI>();
-            SpeedMS.SetText(cVMS);
+            HUDVel.transform.Find("Value").GetComponent<TextMeshProUGUI>().SetText(SpeedMod.ToString("F1"));
                   
                   
             // WSpawned is null until the first FireWeapon call; only active shots are updated,
@@ -342,7 +340,6 @@ public class ShipController : MonoBehaviour
     /// </summary>
     public void FireWeapon()
     {
-        WSpawned = null;
         WSpawned = new System.Collections.ArrayList();
         // With no spawn points configured, a single shot starts at the ship's position.
         if (WeaponSpawns.Length == 0)
