@@ -12,7 +12,7 @@ using DarkTonic.MasterAudio;
 /// </summary>
 public class Config : MonoBehaviour
 {
-    private static Config playerInstance;
+    private static Config instance;
     public ObscuredString ShipName;
     public ObscuredString Lang;
     public ObscuredInt Stars;
@@ -28,9 +28,9 @@ public class Config : MonoBehaviour
         // remains.
         DontDestroyOnLoad(this);
 
-        if (playerInstance == null)
+        if (instance == null)
         {
-            playerInstance = this;
+            instance = this;
         }
         else
         {

@@ -58,14 +58,14 @@ public class ShipController : MonoBehaviour
     private Services Services;
     private CloudSave cloudSave;
     private GameObject HUDVel;
-    private GameObject HGo;
-    private GameObject WGo;
+    private GameObject healthFull;
+    private GameObject weaponFull;
     [SerializeField]
     private System.Collections.ArrayList WSpawned;
     private bool _play;
     private bool isRunning = false;
-    private GameObject[] MS; 
-    private GameObject[] IS;  
+    private GameObject[] meteorSpawners; 
+    private GameObject[] itemSpawners;  
     //FX
     private ParticleSystem starsBG;
     private float shakeDuration;
@@ -77,21 +77,21 @@ public class ShipController : MonoBehaviour
         // The Old values are captured once from the prefab and spawners, before any scaling, so
         // OnEnable can restore them on every new run.
         WsOld = Weapon.GetComponent<WeaponController>().Speed;
-        MS = GameObject.FindGameObjectsWithTag("Spawn");
-        IS = GameObject.FindGameObjectsWithTag("ItemSpawn");
-        WGo = GameObject.Find("UIE - HUD_Weapon").transform.Find("WeaponFull").gameObject;
-        HGo = GameObject.Find("UIE - HUD_Health").transform.Find("HealthFull").gameObject;
+        meteorSpawners = GameObject.FindGameObjectsWithTag("Spawn");
+        itemSpawners = GameObject.FindGameObjectsWithTag("ItemSpawn");
+        weaponFull = GameObject.Find("UIE - HUD_Weapon").transform.Find("WeaponFull").gameObject;
+        healthFull = GameObject.Find("UIE - HUD_Health").transform.Find("HealthFull").gameObject;
         // Only the first spawner of each kind is sampled; all spawners with the tag are assumed to
         // share the same interval settings.
-        if (MS.Length > 0)
+        if (meteorSpawners.Length > 0)
         {
-            MsOldMax = MS[0].GetComponent<MeteorSpawn>().MaxTime;
-            MsOldMin = MS[0].GetComponent<MeteorSpawn>().MinTIme;
+            MsOldMax = meteorSpawners[0].GetComponent<MeteorSpawn>().MaxTime;
+            MsOldMin = meteorSpawners[0].GetComponent<MeteorSpawn>().MinTIme;
         }
-        if (IS.Length > 0)
+        if (itemSpawners.Length > 0)
         {
-            IsOldMax = IS[0].GetComponent<ItemSpawn>().MaxTime;
-            IsOldMin = IS[0].GetComponent<ItemSpawn>().MinTIme;
+            IsOldMax = itemSpawners[0].GetComponent<ItemSpawn>().MaxTime;
+            IsOldMin = itemSpawners[0].GetComponent<ItemSpawn>().MinTIme;
         }
         starsBG = GameObject.FindGameObjectWithTag("StarsBgFX").transform.Find("burst").GetComponent<ParticleSystem>();
         HUDVel = GameObject.Find("UIE - Velocity");
@@ -136,10 +136,10 @@ public class ShipController : MonoBehaviour
             }
             // Meteor spawn intervals are scaled before the second ramp below, so they never drop
             // below half of the values captured in Awake.
-            for (int m1 = 0; m1 < MS.Length; m1++)
+            for (int m1 = 0; m1 < meteorSpawners.Length; m1++)
             {
-                	MS[m1].GetComponent<MeteorSpawn>().MinTIme = MsOldMin / SpeedMod;
-                	MS[m1].GetComponent<MeteorSpawn>().MaxTime = MsOldMax / SpeedMod;
+                	meteorSpawners[m1].GetComponent<MeteorSpawn>().MinTIme = MsOldMin / SpeedMod;
+                	meteorSpawners[m1].GetComponent<MeteorSpawn>().MaxTime = MsOldMax / SpeedMod;
             }
             // After 150 s the ramp restarts from a higher base: at 150 s SpeedMod becomes 2 +
             // 0.625 * 2 = 3.25, and it is capped at 4 from 180 s on.
@@ -153,24 +153,24 @@ public class ShipController : MonoBehaviour
             }
             // Item spawn intervals use the fully ramped SpeedMod, so at the cap they are a quarter
             // of the values captured in Awake.
-            for (int i1 = 0; i1 < IS.Length; i1++)
+            for (int i1 = 0; i1 < itemSpawners.Length; i1++)
             {
-                IS[i1].GetComponent<ItemSpawn>().MinTIme = IsOldMin / SpeedMod;
-                IS[i1].GetComponent<ItemSpawn>().MaxTime = IsOldMax / SpeedMod;
+                itemSpawners[i1].GetComponent<ItemSpawn>().MinTIme = IsOldMin / SpeedMod;
+                itemSpawners[i1].GetComponent<ItemSpawn>().MaxTime = IsOldMax / SpeedMod;
             }
             //HUD Speed
-            WGo.GetComponent<HW_Sync>().WMod = float.Parse(SpeedMod.ToString("F1"));
-            HGo.GetComponent<HW_Sync>().HMod = float.Parse(SpeedMod.ToString("F1"));
+            weaponFull.GetComponent<HW_Sync>().WMod = float.Parse(SpeedMod.ToString("F1"));
+            healthFull.GetComponent<HW_Sync>().HMod = float.Parse(SpeedMod.ToString("F1"));
             var main = starsBG.main;
             main.simulationSpeed = SpeedMod;
             // Rounding to one decimal before flooring keeps the readout and the trigger in step:
             // 1.96 shows "2.0" and already counts as step 2.
-            int cVMod = System.Convert.ToInt32(System.Math.Floor(float.Parse(SpeedMod.ToString("F1"))));
+            int speedStep = System.Convert.ToInt32(System.Math.Floor(float.Parse(SpeedMod.ToString("F1"))));
             // SmOld starts at 1 and is reset in OnEnable, so the speed effect fires once for each
             // whole step reached (2, 3, 4).
-            if (cVMod != SmOld)
+            if (speedStep != SmOld)
             {
-                      SmOld = cVMod;
+                      SmOld = speedStep;
                       Pooly.Spawn("VelFX", HUDVel.transform.Find("VelFXSpawn").position, Quaternion.identity, HUDVel.transform.Find("VelFXSpawn"));
             }
                   
@@ -206,15 +206,15 @@ public class ShipController : MonoBehaviour
         TimePLay = 0f;
         SpeedMod = 1f;
         SmOld = 1;
-        for (int m = 0; m < MS.Length; m++)
+        for (int m = 0; m < meteorSpawners.Length; m++)
         {
-            	MS[m].GetComponent<MeteorSpawn>().MinTIme = MsOldMin;
-            	MS[m].GetComponent<MeteorSpawn>().MaxTime = MsOldMax;
+            	meteorSpawners[m].GetComponent<MeteorSpawn>().MinTIme = MsOldMin;
+            	meteorSpawners[m].GetComponent<MeteorSpawn>().MaxTime = MsOldMax;
         }
-        for (int i = 0; i < IS.Length; i++)
+        for (int i = 0; i < itemSpawners.Length; i++)
         {
-            IS[i].GetComponent<ItemSpawn>().MinTIme = IsOldMin;
-            IS[i].GetComponent<ItemSpawn>().MaxTime = IsOldMax;
+            itemSpawners[i].GetComponent<ItemSpawn>().MinTIme = IsOldMin;
+            itemSpawners[i].GetComponent<ItemSpawn>().MaxTime = IsOldMax;
         }
     }
     void Move()
